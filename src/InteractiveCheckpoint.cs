@@ -1,0 +1,110 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class InteractiveCheckpoint : MonoBehaviour
+	{
+		public string characterName;
+
+		public GameObject[] nextTargetObject;
+
+		public string[] nextTargetFuntcionName;
+
+		private int lastId;
+
+		private float sleepTime;
+
+		public bool isDebug;
+
+		public InteractiveCheckpoint()
+		{
+		}
+
+		private void Start()
+		{
+			if (this.isDebug)
+			{
+				this.SendMessages();
+			}
+		}
+
+		private void Update()
+		{
+		}
+
+		private void OnTriggerEnter(Collider other)
+		{
+			global::UnityEngine.Debug.Log("OnTriggerEnter: " + other.gameObject.name);
+			if (other.gameObject.name == this.characterName)
+			{
+				this.SendMessages();
+			}
+		}
+
+		private void SendMessages()
+		{
+			int i = this.lastId;
+			int length = this.nextTargetObject.Length;
+			for (; i < length; i++)
+			{
+				if ((bool) this.nextTargetObject[i])
+				{
+					string[] parts = this.nextTargetFuntcionName[i].Split(new char[]
+						{
+							','
+						});
+					string functionName = parts[0];
+					global::UnityEngine.Debug.Log("functionName :" + functionName + " object: " + this.nextTargetObject[i]);
+					if (functionName == "Active")
+					{
+						this.nextTargetObject[i].SetActive(true);
+					}
+					else if (functionName == "Deactive")
+					{
+						this.nextTargetObject[i].SetActive(false);
+					}
+					else if (functionName == "PlayAnimation")
+					{
+						string animationName = parts[1];
+						this.nextTargetObject[i].SendMessage("PlayAnimation", (object) animationName);
+					}
+					else if (functionName == "CrossFadeAnimation")
+					{
+						string crossFadeName = parts[1];
+						this.nextTargetObject[i].SendMessage("CrossFadeAnimation", (object) crossFadeName);
+					}
+					else if (functionName == "Sleep")
+					{
+						this.lastId = i + 1;
+						this.sleepTime = float.Parse(this.nextTargetFuntcionName[i].Split(new char[]
+							{
+								','
+							})[1]);
+						global::UnityEngine.Debug.Log("sleepTime " + this.sleepTime);
+						this.StartCoroutine(this.Sleep());
+						break;
+					}
+					else if (functionName == "SetInventoryPosition")
+					{
+						this.nextTargetObject[i].SendMessage("SetInventoryPosition", (object) this.nextTargetObject[i - 1]);
+					}
+					else if (functionName != string.Empty)
+					{
+						this.nextTargetObject[i].SendMessage(this.nextTargetFuntcionName[i]);
+					}
+				}
+			}
+		}
+
+		private IEnumerator Sleep()
+		{
+			yield return new WaitForSeconds(this.sleepTime);
+			this.SendMessages();
+		}
+
+		public void ShowEndLevel()
+		{
+			LevelCore.ShowEndLevel();
+		}
+	}

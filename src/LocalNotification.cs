@@ -1,0 +1,47 @@
+using System;
+using SA.Common.Pattern;
+using SA.Common.Util;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class LocalNotification : LocalNotificationSettings
+	{
+		private static bool firstRun = true;
+
+		public LocalNotification()
+		{
+		}
+
+		private void Start()
+		{
+			if (!LocalNotification.firstRun)
+			{
+				return;
+			}
+
+			LocalNotification.firstRun = false;
+			AndroidNotificationManager.Instance.OnNotificationIdLoaded += this.OnNotificationIdLoaded;
+			AndroidNotificationManager.Instance.LocadAppLaunchNotificationId();
+			this.InitSettings();
+		}
+
+		private void OnNotificationIdLoaded(int notificationid)
+		{
+			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("App was laucnhed with notification id: " + notificationid);
+			global::UnityEngine.Debug.Log("App was laucnhed with notification id: " + notificationid);
+			this.Local();
+		}
+
+		private void Local()
+		{
+			AndroidNotificationManager.Instance.CancelAllLocalNotifications();
+			global::UnityEngine.Debug.Log("Local with notification id: " + IdFactory.NextId);
+			AndroidNotificationBuilder Builder = new AndroidNotificationBuilder(IdFactory.NextId, this.title, this.message, 24 * 60 * 60);
+			Builder.SetIconName(this.icon);
+			AndroidNotificationManager.Instance.ScheduleLocalNotification(Builder);
+		}
+
+		private void Update()
+		{
+		}
+	}
