@@ -1,0 +1,8 @@
+// Stand-in for the PlayerPrefsX helper plug-in: booleans kept in PlayerPrefs as 1 or 0.
+using UnityEngine;
+
+public static class PlayerPrefsX
+{
+    public static bool GetBool(string name, bool defaultValue) => PlayerPrefs.GetInt(name, defaultValue ? 1 : 0) == 1;
+    public static void SetBool(string name, bool value) => PlayerPrefs.SetInt(name, value ? 1 : 0);
+}
