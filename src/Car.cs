@@ -253,7 +253,7 @@ public class Car : MonoBehaviour
 
     private void reset()
     {
-        HUD_END_SCREEN.SHOW_FALSE();
+        HUD_EndLevel.SHOW_FALSE();
         transform.position = startPosition;
         transform.eulerAngles = startRotation;
         resetRingbody();

@@ -191,14 +191,13 @@ public class CheckPointPlus : MonoBehaviour
             hud.SetActive(false);
             radar.SetActive(false);
             taxiInDock = true;
-            car.GetComponent<CarUserControl>().enabled = false;
-            car.GetComponent<CarController>().enabled = false;
+            car.GetComponent<Car>().enabled = false;
             car.GetComponent<Rigidbody>().isKinematic = true;
             tube.GetComponent<Renderer>().enabled = false;
             taxiScene.SetActive(true);
             compass.SetNextWeyPoint();
             HUD_CheckPointBar.Hide();
-            GetComponent<TaxiPassenger>().SetAnimationStartPosition();
+            GetComponent<BusPassenger>().SetAnimationStartPosition();
             StartCoroutine(TaxiReturn());
             OpenDoor();
             LevelCore.PauseClock();
@@ -211,8 +210,7 @@ public class CheckPointPlus : MonoBehaviour
         yield return new WaitForSeconds(4.6f);
         SoundClass.PlayCarDoorClose();
         yield return new WaitForSeconds(0.2f);
-        car.GetComponent<CarUserControl>().enabled = true;
-        car.GetComponent<CarController>().enabled = true;
+        car.GetComponent<Car>().enabled = true;
         car.GetComponent<Rigidbody>().isKinematic = false;
         HUD_Accelerate.Reset();
         car.SetActive(true);
@@ -253,14 +251,13 @@ public class CheckPointPlus : MonoBehaviour
             hud.SetActive(false);
             radar.SetActive(false);
             deliveryInDock = true;
-            car.GetComponent<CarUserControl>().enabled = false;
-            car.GetComponent<CarController>().enabled = false;
+            car.GetComponent<Car>().enabled = false;
             car.GetComponent<Rigidbody>().isKinematic = true;
             tube.GetComponent<Renderer>().enabled = false;
             deliveryScene.SetActive(true);
             compass.SetNextWeyPoint();
             HUD_CheckPointBar.Hide();
-            GetComponent<TaxiPassenger>().SetAnimation("idle");
+            GetComponent<BusPassenger>().SetAnimation("idle");
 
             StartCoroutine(DeliveryReturn());
             LevelCore.PauseClock();
@@ -273,8 +270,7 @@ public class CheckPointPlus : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         Destroy(deliveryBox);
         yield return new WaitForSeconds(0.7f);
-        car.GetComponent<CarUserControl>().enabled = true;
-        car.GetComponent<CarController>().enabled = true;
+        car.GetComponent<Car>().enabled = true;
         car.GetComponent<Rigidbody>().isKinematic = false;
         HUD_Accelerate.Reset();
         car.SetActive(true);
@@ -293,8 +289,7 @@ public class CheckPointPlus : MonoBehaviour
             hud.SetActive(false);
             radar.SetActive(false);
             busInDock = true;
-            car.GetComponent<CarUserControl>().enabled = false;
-            car.GetComponent<CarController>().enabled = false;
+            car.GetComponent<Car>().enabled = false;
             car.GetComponent<Rigidbody>().isKinematic = true;
             tube.GetComponent<Renderer>().enabled = false;
             busScene.SetActive(true);
@@ -310,8 +305,7 @@ public class CheckPointPlus : MonoBehaviour
     private IEnumerator BusReturn()
     {
         yield return new WaitForSeconds(2.0f);
-        car.GetComponent<CarUserControl>().enabled = true;
-        car.GetComponent<CarController>().enabled = true;
+        car.GetComponent<Car>().enabled = true;
         car.GetComponent<Rigidbody>().isKinematic = false;
         HUD_Accelerate.Reset();
         car.SetActive(true);
@@ -332,14 +326,13 @@ public class CheckPointPlus : MonoBehaviour
             hud.SetActive(false);
             radar.SetActive(false);
             ambulanceInDock = true;
-            car.GetComponent<CarUserControl>().enabled = false;
-            car.GetComponent<CarController>().enabled = false;
+            car.GetComponent<Car>().enabled = false;
             car.GetComponent<Rigidbody>().isKinematic = true;
             tube.GetComponent<Renderer>().enabled = false;
             ambulanceScene.SetActive(true);
             compass.SetNextWeyPoint();
             HUD_CheckPointBar.Hide();
-            GetComponent<AmbulancePeoples>().SetAnimationStartPosition();
+            GetComponent<BusPassenger>().SetAnimationStartPosition();
             StartCoroutine(AmbulanceReturn());
             LevelCore.PauseClock();
             car.SetActive(false);
@@ -349,8 +342,7 @@ public class CheckPointPlus : MonoBehaviour
     private IEnumerator AmbulanceReturn()
     {
         yield return new WaitForSeconds(2.0f);
-        car.GetComponent<CarUserControl>().enabled = true;
-        car.GetComponent<CarController>().enabled = true;
+        car.GetComponent<Car>().enabled = true;
         car.GetComponent<Rigidbody>().isKinematic = false;
         HUD_Accelerate.Reset();
         car.SetActive(true);

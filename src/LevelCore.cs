@@ -117,6 +117,9 @@ public class LevelCore : LevelSettings
 				this.conveyorCamera = GameObject.Find("Conveyor/ConveyorCamera").GetComponent<Camera>();
 			}
 
+			this.camType1 = this.camera.GetComponent<SmoothFollow>();
+			this.camType2 = this.camera.GetComponent<ZoomCam>();
+			this.camType3 = this.camera.GetComponent<TopCamera>();
 			CoreSettings.init();
 			LevelCore.CLOCK_ACTIVE = false;
 			GameSettings.LANDMINE_EXPLODE = false;
@@ -311,7 +314,7 @@ public class LevelCore : LevelSettings
 			if (GameSettings.LANDMINE_EXPLODE && GameSettings.MEDICAL_CAR)
 			{
 				yield return new WaitForSeconds(2f);
-				CarController carScript = GameObject.Find("Car").GetComponent<CarController>();
+				Car carScript = GameObject.Find("Car").GetComponent<Car>();
 				carScript.Pause();
 			}
 			else
@@ -378,7 +381,7 @@ public class LevelCore : LevelSettings
 			LevelCore.PAUSE = true;
 			if (!(GameSettings.LANDMINE_EXPLODE && GameSettings.MEDICAL_CAR))
 			{
-				CarController Car = GameObject.Find("Car").GetComponent<CarController>();
+				Car Car = GameObject.Find("Car").GetComponent<Car>();
 				Car.Pause();
 			}
 
@@ -393,7 +396,7 @@ public class LevelCore : LevelSettings
 			}
 
 			LevelCore.PAUSE = false;
-			CarController Car = GameObject.Find("Car").GetComponent<CarController>();
+			Car Car = GameObject.Find("Car").GetComponent<Car>();
 			Car.Resume();
 			LevelCore.ResumeAudio();
 		}

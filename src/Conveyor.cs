@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Conveyor : MonoBehaviour
+{
+    public static void Reset()
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class GameSettings
+	{
+		public static bool LANDMINE_EXPLODE = false;
+
+		public static bool INJURED_GRUNTS = false;
+
+		public static bool MEDICAL_CAR = false;
+
+		public static bool TIME_TRIAL = false;
+	}

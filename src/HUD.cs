@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class HUD : MonoBehaviour
+	{
+		public GameObject[] controllers;
+
+		public void HideControllers()
+		{
+			foreach (GameObject controller in this.controllers)
+			{
+				controller.SetActive(false);
+			}
+		}
+
+		public void ResumeControllers()
+		{
+			foreach (GameObject controller in this.controllers)
+			{
+				controller.SetActive(true);
+			}
+		}
+	}

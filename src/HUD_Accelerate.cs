@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class HUD_Accelerate : HUD_Label
+	{
+		public bool visible = true;
+
+		public Rect pedalRect;
+
+		private static HUD_Accelerate INSTANCE;
+
+		private static bool waitForNewTouch;
+
+		private void Awake()
+		{
+			HUD_Accelerate.INSTANCE = this;
+		}
+
+		public static float GetPower()
+		{
+			if (!((bool) HUD_Accelerate.INSTANCE) || !HUD_Label.IsTouched(HUD_Accelerate.INSTANCE.pedalRect))
+			{
+				HUD_Accelerate.waitForNewTouch = false;
+				return 0f;
+			}
+
+			return HUD_Accelerate.waitForNewTouch ? 0f : 1f;
+		}
+
+		public static void Reset()
+		{
+			HUD_Accelerate.waitForNewTouch = true;
+		}
+	}

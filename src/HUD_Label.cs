@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class HUD_Label : MonoBehaviour
+	{
+		protected static bool IsTouched(Rect rect)
+		{
+			for (int i = 0; i < Input.touchCount; i++)
+			{
+				if (rect.Contains(Input.GetTouch(i).position))
+				{
+					return true;
+				}
+			}
+
+			return false;
+		}
+	}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class HUD_Pause : MonoBehaviour
+	{
+		public bool visible = false;
+
+		public void Show()
+		{
+			this.visible = true;
+		}
+
+		public void Hide()
+		{
+			this.visible = false;
+		}
+	}

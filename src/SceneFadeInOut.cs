@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class SceneFadeInOut : MonoBehaviour
+	{
+	}
