@@ -9,6 +9,8 @@ public class LevelTests : LevelTest
 
     static Collision Hit(string name) => new Collision { gameObject = Named(name), contacts = new ContactPoint[1] };
 
+    static WheelCollider[] Wheels(BusLevel bus) => new[] { bus.carScript.FrontLeftWheel, bus.carScript.FrontRightWheel, bus.carScript.BackLeftWheel, bus.carScript.BackRightWheel };
+
     static float Blend(BusLevel bus) => bus.car.GetComponentInChildren<Renderer>().material.GetFloat("_Blend");
 
     [Fact]
@@ -32,22 +34,21 @@ public class LevelTests : LevelTest
     public void Driving_AxesSetTorqueSteeringAndBrakeLights()
     {
         BusLevel bus = StartLevel();
-        EngineHost.SetAxis("Vertical", 1);
+        EngineHost.SetAxis("Vertical", -1);
         EngineHost.SetAxis("Horizontal", -0.5f);
+        EngineHost.touches.Add(new Touch { position = new Vector2(1820, 1000) });
         bus.Frame(0.02f);
-        Assert.Equal(30f, bus.carScript.FrontLeftWheel.motorTorque);
-        Assert.Equal(30f, bus.carScript.BackRightWheel.motorTorque);
-        Assert.Equal(-12.5f, bus.carScript.FrontRightWheel.steerAngle);
-        Assert.Equal(0f, Blend(bus));
+        Assert.All(Wheels(bus), w => Assert.Equal((0f, 60f), (w.motorTorque, w.brakeTorque)));
+        Assert.Equal(12.5f, bus.carScript.FrontLeftWheel.steerAngle);
+        Assert.Equal(0.8f, Blend(bus));
         Assert.False(LevelCore.PAUSE);
 
-        EngineHost.touches.Add(new Touch { position = new Vector2(1820, 1000) });
-        EngineHost.SetAxis("Vertical", -1);
+        EngineHost.touches.Clear();
+        EngineHost.SetAxis("Vertical", 1);
         bus.Frame(0.02f);
-        Assert.Equal(12.5f, bus.carScript.FrontLeftWheel.steerAngle);
-        Assert.Equal(0f, bus.carScript.BackLeftWheel.motorTorque);
-        Assert.Equal(60f, bus.carScript.BackLeftWheel.brakeTorque);
-        Assert.Equal(0.8f, Blend(bus));
+        Assert.All(Wheels(bus), w => Assert.Equal((30f, 0f), (w.motorTorque, w.brakeTorque)));
+        Assert.Equal(-12.5f, bus.carScript.FrontRightWheel.steerAngle);
+        Assert.Equal(0f, Blend(bus));
     }
 
     [Fact]
@@ -59,7 +60,7 @@ public class LevelTests : LevelTest
         EngineHost.touches.Add(new Touch { position = new Vector2(500, 1100) });
         bus.Frame(0.02f);
         Assert.Equal(-1, Car.GEAR_ID);
-        Assert.Equal(-27f, bus.carScript.FrontLeftWheel.motorTorque);
+        Assert.All(Wheels(bus), w => Assert.Equal(-27f, w.motorTorque));
         Assert.True(LevelCore.PAUSE);
 
         EngineHost.touches[1] = new Touch { position = new Vector2(300, 1100) };
@@ -95,9 +96,9 @@ public class LevelTests : LevelTest
         BusLevel bus = StartLevel();
         bus.finish.SetActive(true);
         bus.car.transform.position = bus.finish.transform.position;
-        bus.Run(0.36f);
+        bus.Run(0.38f);
         Assert.False(bus.hud.GetComponent<HUD_EndLevel>().visible);
-        bus.Run(0.1f);
+        bus.Frame(0.02f);
         Assert.True(bus.hud.GetComponent<HUD_EndLevel>().visible);
         Assert.False(bus.hud.GetComponentInChildren<HUD_SteerWheel>().visible);
         Assert.True(bus.car.GetComponent<Rigidbody>().isKinematic);
@@ -465,12 +466,15 @@ public class LevelTests : LevelTest
         BusLevel bus = StartLevel();
         EngineHost.SetAxis("Vertical", 1);
         bus.Run(0.5f);
+        bus.car.GetComponent<Rigidbody>().angularVelocity = Vector3.up;
+        foreach (WheelCollider wheel in Wheels(bus)) wheel.brakeTorque = 60;
         bus.carScript.BlockCar();
+        EngineHost.SetAxis("Vertical", -1);
         bus.Frame(0.02f);
-        Assert.Equal(0f, bus.carScript.FrontLeftWheel.motorTorque);
-        Assert.Equal(Vector3.zero, bus.car.GetComponent<Rigidbody>().velocity);
+        Assert.All(Wheels(bus), w => Assert.Equal((0f, 0f), (w.motorTorque, w.brakeTorque)));
+        Assert.Equal(Vector3.zero, bus.car.GetComponent<Rigidbody>().velocity + bus.car.GetComponent<Rigidbody>().angularVelocity);
         bus.carScript.UnlockCar();
         bus.Frame(0.02f);
-        Assert.Equal(30f, bus.carScript.FrontLeftWheel.motorTorque);
+        Assert.All(Wheels(bus), w => Assert.Equal(60f, w.brakeTorque));
     }
 }

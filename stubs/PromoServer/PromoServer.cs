@@ -28,7 +28,11 @@ public static class PromoServer
         listener.Start();
         Task.Run(() =>
         {
-            while (true) _ = Task.Run(() => Answer(listener.AcceptTcpClient()));
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                _ = Task.Run(() => Answer(client));
+            }
         });
         return listener;
     }
