@@ -34,7 +34,7 @@ public static class Program
         bus.Run(2);
 
         Console.WriteLine();
-        Console.WriteLine("Level " + CoreSettings.GetActiveLevel() + ", time " + LevelClock.GetTime() + " s, health " + LevelCore.HEALTH);
+        Console.WriteLine("Level " + CoreSettings.GetActiveLevel() + ", time " + LevelClock.GetTime() + " s, health " + LevelCore.HEALTH + " (health on: " + LevelCore.HEALTH_ACTIVE + ")");
         Console.WriteLine("End screen shown: " + bus.hud.GetComponent<HUD_EndLevel>().visible + ", failed screen shown: " + bus.hud.GetComponent<HUD_Failed>().visible);
     }
 }

@@ -37,6 +37,12 @@ public class ServiceTests : LevelTest
         Assert.True(HZInterstitialAd.IsAvailable());
 
         Events.Clear();
+        typeof(Advertisement).GetField("startAppIsAvailable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        HZInterstitialAd.available = false;
+        Advertisement.showAd();
+        Assert.Equal(new[] { "Show Ad Error", "Show Ad StartApp Error" }, Events);
+
+        Events.Clear();
         HZInterstitialAd.available = false;
         Server.startapp = false;
         Advertisement.showAd();
