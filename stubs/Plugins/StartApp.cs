@@ -20,15 +20,12 @@ namespace StartApp
 
         public enum AdMode { FULLPAGE }
 
-        public static int shown;
-
         public static void init() => Debug.Log("StartAppWrapper.init");
 
         public static void loadAd(AdMode mode, AdEventListener listener) => listener?.onReceiveAd();
 
         public static void showAd(AdDisplayListener listener)
         {
-            shown++;
             listener.adDisplayed();
             listener.adHidden();
         }
