@@ -110,9 +110,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (Runs(b)) Message(b, message);
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() => roots.ToList().SelectMany(Active);
-
-        static IEnumerable<GameObject> Active(GameObject g) => g.active ? new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Active(c.gameObject))) : new GameObject[0];
+        internal static IEnumerable<GameObject> SceneObjects() => roots.Where(g => g.active).SelectMany(g => g.ActiveTree()).ToList();
 
         static List<MonoBehaviour> Behaviours() => SceneObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 

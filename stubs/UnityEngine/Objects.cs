@@ -114,15 +114,17 @@ namespace UnityEngine
         // Awake (once) and OnEnable for the behaviours that have just become active.
         internal void Activated()
         {
-            foreach (MonoBehaviour b in Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList()) Enable(b);
+        }
+
+        static void Enable(MonoBehaviour b)
+        {
+            if (!b.awoken)
             {
-                if (!b.awoken)
-                {
-                    b.awoken = true;
-                    EngineHost.Message(b, "Awake");
-                }
-                EngineHost.Message(b, "OnEnable");
+                b.awoken = true;
+                EngineHost.Message(b, "Awake");
             }
+            EngineHost.Message(b, "OnEnable");
         }
 
         internal IEnumerable<GameObject> Tree() => new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree()));
@@ -138,12 +140,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour b && activeInHierarchy)
-            {
-                b.awoken = true;
-                EngineHost.Message(b, "Awake");
-                EngineHost.Message(b, "OnEnable");
-            }
+            if (c is MonoBehaviour b && activeInHierarchy) Enable(b);
             return c;
         }
 
@@ -154,7 +151,7 @@ namespace UnityEngine
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 
         // Self first, then the active children.
-        IEnumerable<GameObject> ActiveTree() => new[] { this }.Concat(transform.children.Where(c => c.gameObject.active).SelectMany(c => c.gameObject.ActiveTree()));
+        internal IEnumerable<GameObject> ActiveTree() => new[] { this }.Concat(transform.children.Where(c => c.gameObject.active).SelectMany(c => c.gameObject.ActiveTree()));
 
         public T GetComponentInChildren<T>() => ActiveTree().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 
