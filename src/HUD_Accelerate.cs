@@ -25,7 +25,13 @@ public class HUD_Accelerate : HUD_Label
 				return 0f;
 			}
 
-			return HUD_Accelerate.waitForNewTouch ? 0f : 1f;
+			if (HUD_Accelerate.waitForNewTouch)
+			{
+				return 0f;
+			}
+
+			LevelCore.StartClock();
+			return 1f;
 		}
 
 		public static void Reset()

@@ -61,11 +61,12 @@ public class LevelTests : LevelTest
         bus.Frame(0.02f);
         Assert.Equal(-1, Car.GEAR_ID);
         Assert.All(Wheels(bus), w => Assert.Equal(-27f, w.motorTorque));
-        Assert.True(LevelCore.PAUSE);
+        Assert.False(LevelCore.PAUSE);
 
         EngineHost.touches[1] = new Touch { position = new Vector2(300, 1100) };
         bus.Frame(0.02f);
         Assert.Equal(60f, bus.carScript.FrontLeftWheel.brakeTorque);
+        Assert.True(LevelClock.GetTime() > 0);
     }
 
     [Fact]
