@@ -1,6 +1,10 @@
-// The start: plays one bus level as the engine would run it, and prints the engine log and a summary.
+// The start: runs the menu scene's scripts, then plays one bus level as the engine would run it, and prints the engine log
+// and a summary.
 using System;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -8,6 +12,26 @@ public static class Program
     {
         EngineHost.Clear();
         Application.isEditor = true;
+        Application.bundleIdentifier = "com.dordavik.bus.simulator";
+        var menu = new GameObject { name = "Menu" };
+        menu.AddComponent<Advertisement>();
+        menu.AddComponent<LocalNotification>();
+        menu.AddComponent<PromoIcon>();
+        // Frames as real time goes by, until the promo banner has its texture or five seconds have passed.
+        Stopwatch realTime = Stopwatch.StartNew();
+        while (!SelfBanner.bannerTexture && realTime.Elapsed.TotalSeconds < 5)
+        {
+            EngineHost.Frame(0.02f);
+            Thread.Sleep(20);
+        }
+        foreach (AndroidNotificationBuilder notification in AndroidNotificationManager.Instance.scheduled)
+            Console.WriteLine("Notification scheduled: \"" + notification.title + "\" \"" + notification.message + "\" in " + notification.time + " s");
+        Console.WriteLine(SelfBanner.bannerTexture ? "The promo banner promotes " + PlayerPrefs.GetString("Promo url") : "The promo banner could not be downloaded");
+        // Loading the level's scene unloads the menu's.
+        Object.Destroy(menu);
+        EngineHost.Frame(0.02f);
+        Console.WriteLine();
+
         Application.loadedLevel = 3;
         CoreSettings.SetActiveLevel(-1);
         var bus = new BusLevel();
