@@ -83,7 +83,6 @@ public class BusLevel
         stop.radar = radar;
         stop.busScene = busScene;
         stop.taxiDoor = door;
-        stop.delayTarget = 150;
         busStop.AddComponent<BusPassenger>();
         finish.AddComponent<MetaPoint>().car = car;
 

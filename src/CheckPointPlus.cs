@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class CheckPointPlus : MonoBehaviour
@@ -45,6 +46,7 @@ public class CheckPointPlus : MonoBehaviour
 
     private int lastId = 0;
     private float sleepTime = 0;
+    private bool sleeping = false;
 
     // Use this for initialization
     void Start()
@@ -97,8 +99,7 @@ public class CheckPointPlus : MonoBehaviour
             {
                 Bus();
             }
-
-            if (isAmbulance)
+            else if (isAmbulance)
             {
                 Ambulance();
             }
@@ -116,8 +117,15 @@ public class CheckPointPlus : MonoBehaviour
                     {
                         compass.SetNextWeyPoint();
                     }
-                    Destroy(gameObject); //for more tubes
-                    Destroy(this); //for more tubes
+                    if (sleeping)
+                    {
+                        enabled = false; //Sleep destroys the point after the last message
+                    }
+                    else
+                    {
+                        Destroy(gameObject); //for more tubes
+                        Destroy(this); //for more tubes
+                    }
 
                     HUD_CheckPointBar.Hide();
                 }
@@ -165,7 +173,8 @@ public class CheckPointPlus : MonoBehaviour
                 else if (functionName == "Sleep")
                 {
                     lastId = i + 1;
-                    sleepTime = float.Parse(nextTargetFuntcionName[i].Split(',')[1]);
+                    sleeping = true;
+                    sleepTime = float.Parse(nextTargetFuntcionName[i].Split(',')[1], CultureInfo.InvariantCulture);
                     Debug.Log("sleepTime " + sleepTime);
                     StartCoroutine(Sleep());
                     break;
@@ -181,7 +190,12 @@ public class CheckPointPlus : MonoBehaviour
     private IEnumerator Sleep()
     {
         yield return new WaitForSeconds(sleepTime);
+        sleeping = false;
         SendMessages();
+        if (!sleeping && !enabled)
+        {
+            Destroy(gameObject);
+        }
     }
 
     private void Taxi()

@@ -1,4 +1,5 @@
 // Jobs 1 to 17: a bus level as the game joins it, driven from the engine's messages and the level's public calls.
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -317,6 +318,19 @@ public class LevelTests : LevelTest
         Assert.Single(receiver.got);
         Frames(2);
         Assert.Equal("Open", receiver.got[1]);
+
+        // Reached, on a system that writes 0,5: the messages after the sleep still come, then the point is gone.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        CheckPointPlus reached = WayPoint(Named("Car"));
+        reached.nextTargetObject = new[] { r, r };
+        reached.nextTargetFuntcionName = new[] { "Sleep,0.5", "Open" };
+        Frames(6);
+        Assert.True(reached);
+        Frames(26);
+        Assert.Equal(3, receiver.got.Count);
+        Frames(1);
+        Assert.False(reached);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Theory]
@@ -334,7 +348,6 @@ public class LevelTests : LevelTest
         stop.isAmbulance = kind == "ambulance";
         stop.taxiScene = stop.deliveryScene = stop.ambulanceScene = bus.busScene;
         stop.deliveryBox = Named("Box");
-        stop.delayTarget = 1000;
         EngineHost.SetAxis("Vertical", 1);
         bus.Run(0.3f);
         EngineHost.SetAxis("Vertical", 0);
