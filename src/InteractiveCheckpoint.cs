@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -14,6 +15,8 @@ public class InteractiveCheckpoint : MonoBehaviour
 		private int lastId;
 
 		private float sleepTime;
+
+		private bool sleeping;
 
 		public bool isDebug;
 
@@ -36,7 +39,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 		private void OnTriggerEnter(Collider other)
 		{
 			global::UnityEngine.Debug.Log("OnTriggerEnter: " + other.gameObject.name);
-			if (other.gameObject.name == this.characterName)
+			if (other.gameObject.name == this.characterName && !this.sleeping)
 			{
 				this.SendMessages();
 			}
@@ -77,10 +80,11 @@ public class InteractiveCheckpoint : MonoBehaviour
 					else if (functionName == "Sleep")
 					{
 						this.lastId = i + 1;
+						this.sleeping = true;
 						this.sleepTime = float.Parse(this.nextTargetFuntcionName[i].Split(new char[]
 							{
 								','
-							})[1]);
+							})[1], CultureInfo.InvariantCulture);
 						global::UnityEngine.Debug.Log("sleepTime " + this.sleepTime);
 						this.StartCoroutine(this.Sleep());
 						break;
@@ -100,6 +104,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 		private IEnumerator Sleep()
 		{
 			yield return new WaitForSeconds(this.sleepTime);
+			this.sleeping = false;
 			this.SendMessages();
 		}
 

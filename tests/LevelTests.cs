@@ -406,6 +406,7 @@ public class LevelTests : LevelTest
         Assert.False(door.activeSelf);
         Assert.Equal(new[] { "CrossFadeAnimation jump", "SetInventoryPosition Key", "Open" }, receiver.got);
 
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         var debug = Named("Debug").AddComponent<InteractiveCheckpoint>();
         debug.isDebug = true;
         debug.nextTargetObject = new[] { r, r };
@@ -414,6 +415,7 @@ public class LevelTests : LevelTest
         Assert.Equal(3, receiver.got.Count);
         Frames(2);
         Assert.Equal(4, receiver.got.Count);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
