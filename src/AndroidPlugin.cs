@@ -44,6 +44,7 @@ public class AndroidPlugin : MonoBehaviour {
 		LAST_SCREEN_DIR_NAME = "/sdcard/EasterEgg3DMaker/";
 
 		if (File.Exists (fil)) {
+			Directory.CreateDirectory (LAST_SCREEN_DIR_NAME);
 			File.Move (fil, newfile);
 		}else{
 		}

@@ -98,7 +98,7 @@ public class ServiceTests : LevelTest
     [Fact]
     public void ScreenToGallery_MovesTheScreenshotOrOnlyNamesIt()
     {
-        Directory.CreateDirectory("/sdcard/EasterEgg3DMaker");
+        if (Directory.Exists("/sdcard/EasterEgg3DMaker")) Directory.Delete("/sdcard/EasterEgg3DMaker", true);
         string dir = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(dir, "shot.png"), "png");
         AndroidPlugin.screenToGallery(dir, "shot.png");
