@@ -34,7 +34,7 @@ public class ThidPersonExampleController : MonoBehaviour
         }
 
         // Simulate a simple gravity force to avoid to character to 'fly' above den mountains.
-        direction += Physics.gravity;
+        direction = direction * MovementSpeed + Physics.gravity;
         _characterController.Move(direction * Time.deltaTime);
     }
 }

@@ -19,7 +19,7 @@ public class MoverTests : LevelTest
         EngineHost.Frame(0.5f);
         Assert.Equal(new Vector3(0.5f, 0, 0), mover.transform.position);
         Assert.Equal(6f, origin.transform.eulerAngles.y, 3);
-        Assert.Equal(new Vector3(0.5f, -4.905f, 0), hero.transform.position);
+        Assert.Equal(new Vector3(5, -4.905f, 0), hero.transform.position);
         Assert.Equal(Vector3.right, hero.transform.forward);
     }
 
