@@ -35,8 +35,9 @@ public class LocalNotification : LocalNotificationSettings
 		private void Local()
 		{
 			AndroidNotificationManager.Instance.CancelAllLocalNotifications();
-			global::UnityEngine.Debug.Log("Local with notification id: " + IdFactory.NextId);
-			AndroidNotificationBuilder Builder = new AndroidNotificationBuilder(IdFactory.NextId, this.title, this.message, 24 * 60 * 60);
+			int id = IdFactory.NextId;
+			global::UnityEngine.Debug.Log("Local with notification id: " + id);
+			AndroidNotificationBuilder Builder = new AndroidNotificationBuilder(id, this.title, this.message, 24 * 60 * 60);
 			Builder.SetIconName(this.icon);
 			AndroidNotificationManager.Instance.ScheduleLocalNotification(Builder);
 		}

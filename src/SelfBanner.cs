@@ -82,6 +82,8 @@ public class SelfBanner : MonoBehaviour {
 		
 		if(!string.IsNullOrEmpty(www.error)){
 			Debug.Log (www.error);
+		}else if(www.text.IndexOf('*') < 0){
+			Debug.Log (www.text);
 		}else{
 			// The response is expected to be "<package id>*<image name>". The image name gets
 			// ".jpg" added.
