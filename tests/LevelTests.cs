@@ -1,4 +1,4 @@
-// Jobs 1 to 17: a bus level as the game joins it, driven from the engine's messages and the level's public calls.
+// A bus level as the game joins it, driven from the engine's messages and the level's public calls.
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 24 to 27: the joystick movers, the car detector, the settings menu's layout and the screen scale.
+// The joystick movers, the car detector, the settings menu's layout and the screen scale.
 using CustomJoystick;
 using Examples.Scenes.TouchpadCamera;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 18 to 23: ads, the Android plug-in, the daily notification and the promo banner, from their starts.
+// Ads, the Android plug-in, the daily notification and the promo banner, from their starts.
 using System.IO;
 using System.Reflection;
 using Heyzap;
