@@ -19,7 +19,7 @@ public class HUD_Accelerate : HUD_Label
 
 		public static float GetPower()
 		{
-			if (!((bool) HUD_Accelerate.INSTANCE) || !HUD_Label.IsTouched(HUD_Accelerate.INSTANCE.pedalRect))
+			if (!HUD_Accelerate.INSTANCE || !HUD_Label.IsTouched(HUD_Accelerate.INSTANCE.pedalRect))
 			{
 				HUD_Accelerate.waitForNewTouch = false;
 				return 0f;

@@ -17,6 +17,6 @@ public class HUD_Brake : HUD_Label
 
 		public static float GetPower()
 		{
-			return (bool) HUD_Brake.INSTANCE && HUD_Label.IsTouched(HUD_Brake.INSTANCE.brakeRect) ? 1f : 0f;
+			return HUD_Brake.INSTANCE && HUD_Label.IsTouched(HUD_Brake.INSTANCE.brakeRect) ? 1f : 0f;
 		}
 	}

@@ -20,7 +20,7 @@ public class HUD_EndLevel : MonoBehaviour
 
 		public static void SHOW_FALSE()
 		{
-			if ((bool) HUD_EndLevel.INSTANCE)
+			if (HUD_EndLevel.INSTANCE)
 			{
 				HUD_EndLevel.INSTANCE.visible = false;
 			}

@@ -15,7 +15,7 @@ public class HUD_HealthBar : MonoBehaviour
 
 		public static void Show()
 		{
-			if ((bool) HUD_HealthBar.INSTANCE)
+			if (HUD_HealthBar.INSTANCE)
 			{
 				HUD_HealthBar.INSTANCE.visible = true;
 			}

@@ -17,7 +17,7 @@ public class HUD_SteerWheel : MonoBehaviour
 
 		public static float GetAngle()
 		{
-			if (!((bool) HUD_SteerWheel.INSTANCE))
+			if (!HUD_SteerWheel.INSTANCE)
 			{
 				return 0f;
 			}

@@ -27,12 +27,12 @@ public class Hydrant : MonoBehaviour
 
 		private void TurnOff()
 		{
-			if (((bool) this.emiter))
+			if (this.emiter)
 			{
 				this.emiter.emit = false;
 			}
 
-			if (((bool) this.emiter2))
+			if (this.emiter2)
 			{
 				this.emiter2.enableEmission = false;
 			}
@@ -41,12 +41,12 @@ public class Hydrant : MonoBehaviour
 		private IEnumerator Example()
 		{
 			yield return new WaitForSeconds(1f);
-			if (((bool) this.emiter))
+			if (this.emiter)
 			{
 				this.emiter.emit = false;
 			}
 
-			if (((bool) this.emiter2))
+			if (this.emiter2)
 			{
 				this.emiter2.enableEmission = false;
 			}

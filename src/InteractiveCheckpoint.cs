@@ -51,7 +51,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 			int length = this.nextTargetObject.Length;
 			for (; i < length; i++)
 			{
-				if ((bool) this.nextTargetObject[i])
+				if (this.nextTargetObject[i])
 				{
 					string[] parts = this.nextTargetFuntcionName[i].Split(new char[]
 						{

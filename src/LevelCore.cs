@@ -102,7 +102,7 @@ public class LevelCore : LevelSettings
 			LevelCore.cargoIsConnected = false;
 			LevelCore.CHECKPOINT_POSITION = new Vector3(0f, 0f, 0f);
 			LevelCore.CHECKPOINT_ROTATION = new Vector3(0f, 0f, 0f);
-			if (((bool) SoundClass.INSTANCE))
+			if (SoundClass.INSTANCE)
 			{
 				SoundClass.INSTANCE.SetActiveObject(this.player);
 			}
@@ -112,7 +112,7 @@ public class LevelCore : LevelSettings
 				CoreSettings.SetActiveLevel(global::UnityEngine.Application.loadedLevel - 2);
 			}
 
-			if (((bool) GameObject.Find("Conveyor/ConveyorCamera")))
+			if (GameObject.Find("Conveyor/ConveyorCamera"))
 			{
 				this.conveyorCamera = GameObject.Find("Conveyor/ConveyorCamera").GetComponent<Camera>();
 			}
@@ -128,7 +128,7 @@ public class LevelCore : LevelSettings
 			SoundClass.StartEngine();
 			this.playerWithoutCargo = this.player;
 			Car carScript = (Car) this.player.GetComponentInChildren(typeof(Car));
-			if (LevelCore.CHECKPOINT_POSITION == Vector3.zero && ((bool) carScript))
+			if (LevelCore.CHECKPOINT_POSITION == Vector3.zero && carScript)
 			{
 				LevelCore.CHECKPOINT_POSITION = carScript.startPosition;
 				LevelCore.CHECKPOINT_ROTATION = carScript.startRotation;
@@ -136,7 +136,7 @@ public class LevelCore : LevelSettings
 
 			this.cameraFade = this.gameObject.transform.parent.gameObject.AddComponent<SceneFadeInOut>();
 			Object.Destroy(this.gameObject.GetComponent<HUDFPS>());
-			if (((bool) this.metaObject))
+			if (this.metaObject)
 			{
 				this.meta = (MetaPoint) this.metaObject.GetComponent("MetaPoint");
 			}
@@ -245,7 +245,7 @@ public class LevelCore : LevelSettings
 			this.hudLive.visible = false;
 			this.hudSettings.visible = false;
 			this.hudHealth.visible = false;
-			if (((bool) this.fireHUD))
+			if (this.fireHUD)
 			{
 				this.fireHUD.HideControllers();
 			}
@@ -298,7 +298,7 @@ public class LevelCore : LevelSettings
 			this.hudLive.visible = false;
 			this.hudSettings.visible = false;
 			this.hudHealth.visible = false;
-			if (((bool) this.fireHUD))
+			if (this.fireHUD)
 			{
 				this.fireHUD.HideControllers();
 			}
@@ -351,7 +351,7 @@ public class LevelCore : LevelSettings
 			this.hudHealth.visible = false;
 			this.hudPause.Show();
 			Pause();
-			if (((bool) this.fireHUD))
+			if (this.fireHUD)
 			{
 				this.fireHUD.HideControllers();
 			}
@@ -369,7 +369,7 @@ public class LevelCore : LevelSettings
 			HUD_HealthBar.Show();
 			this.hudPause.Hide();
 			Return();
-			if (((bool) this.fireHUD))
+			if (this.fireHUD)
 			{
 				this.fireHUD.ResumeControllers();
 			}
@@ -473,7 +473,7 @@ public class LevelCore : LevelSettings
 		private void ChangeCameraTarget(GameObject gameObject)
 		{
 			GameObject activePlayer = LevelCore.getChildGameObject(gameObject, "PlayerCar");
-			if (((bool) activePlayer))
+			if (activePlayer)
 			{
 				this.camType1.target = activePlayer.transform;
 				this.camType2.target = activePlayer.transform;
@@ -490,12 +490,12 @@ public class LevelCore : LevelSettings
 		private void ChangeMetaCar(GameObject gameObject)
 		{
 			GameObject activePlayer = LevelCore.getChildGameObject(gameObject, "PlayerCar");
-			if (!((bool) activePlayer))
+			if (!activePlayer)
 			{
 				activePlayer = gameObject;
 			}
 
-			if (((bool) this.meta))
+			if (this.meta)
 			{
 				this.meta.car = activePlayer;
 			}
@@ -534,7 +534,7 @@ public class LevelCore : LevelSettings
 			{
 				LevelCore.cargoIsConnected = false;
 				UnityEngine.Object.Destroy(LevelCore.INSTANCE.player);
-				if (((bool) this.ghostObject))
+				if (this.ghostObject)
 				{
 					this.ghostObject.SetActive(true);
 				}

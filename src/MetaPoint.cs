@@ -22,7 +22,7 @@ public class MetaPoint : MonoBehaviour
 
 		private void FixedUpdate()
 		{
-			if (!((bool) this.car))
+			if (!this.car)
 			{
 				return;
 			}

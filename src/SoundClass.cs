@@ -25,7 +25,7 @@ public class SoundClass : MonoBehaviour
 
 		private void LateUpdate()
 		{
-			if ((bool) this.activeObject)
+			if (this.activeObject)
 			{
 				this.transform.position = this.activeObject.transform.position;
 			}
@@ -38,36 +38,36 @@ public class SoundClass : MonoBehaviour
 
 		public static void StartEngine()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.engine.Play();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.engine.Play();
 		}
 
 		public static void StopEngine()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.engine.Stop();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.engine.Stop();
 		}
 
 		public static void StartCarSiren()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.carSiren.Play();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.carSiren.Play();
 		}
 
 		public static void StopCarSiren()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.carSiren.Stop();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.carSiren.Stop();
 		}
 
 		public static void PlayCrash()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.crash.Play();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.crash.Play();
 		}
 
 		public static void PlayConnect()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.connect.Play();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.connect.Play();
 		}
 
 		public static void PlayCarDoorClose()
 		{
-			if ((bool) SoundClass.INSTANCE) SoundClass.INSTANCE.carDoorClose.Play();
+			if (SoundClass.INSTANCE) SoundClass.INSTANCE.carDoorClose.Play();
 		}
 	}
