@@ -35,10 +35,6 @@ public class HUD_SteeringMenu_Settings : HUD_Label
 
 		private float topMargin;
 
-		public HUD_SteeringMenu_Settings()
-		{
-		}
-
 		private void Start()
 		{
 		}

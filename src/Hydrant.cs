@@ -13,10 +13,6 @@ public class Hydrant : MonoBehaviour
 
 		public string[] nextTargetFuntcionName;
 
-		public Hydrant()
-		{
-		}
-
 		private void Start()
 		{
 		}

@@ -20,10 +20,6 @@ public class InteractiveCheckpoint : MonoBehaviour
 
 		public bool isDebug;
 
-		public InteractiveCheckpoint()
-		{
-		}
-
 		private void Start()
 		{
 			if (this.isDebug)

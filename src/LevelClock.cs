@@ -6,10 +6,6 @@ public class LevelClock : MonoBehaviour
 	{
 		public bool pause;
 
-		public LevelClock()
-		{
-		}
-
 		private static float time = 0;
 
 		private void Start()

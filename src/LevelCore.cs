@@ -89,10 +89,6 @@ public class LevelCore : LevelSettings
 
 		private static Vector3 CHECKPOINT_ROTATION;
 
-		public LevelCore()
-		{
-		}
-
 		private void Start()
 		{
 			LevelCore.INSTANCE = this;

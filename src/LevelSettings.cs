@@ -12,10 +12,6 @@ public class LevelSettings : MonoBehaviour
 
 		private static float scaleY = 1f;
 
-		public LevelSettings()
-		{
-		}
-
 		private void Start()
 		{
 		}

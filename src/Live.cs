@@ -4,10 +4,6 @@ using Object = UnityEngine.Object;
 
 public class Live : MonoBehaviour
 	{
-		public Live()
-		{
-		}
-
 		private void Start()
 		{
 		}

@@ -8,10 +8,6 @@ public class LocalNotification : LocalNotificationSettings
 	{
 		private static bool firstRun = true;
 
-		public LocalNotification()
-		{
-		}
-
 		private void Start()
 		{
 			if (!LocalNotification.firstRun)

@@ -13,10 +13,6 @@ public class LocalNotificationSettings : MonoBehaviour
 
 		private static Dictionary<string, int> cs;
 
-		public LocalNotificationSettings()
-		{
-		}
-
 		protected void InitSettings()
 		{
 			string bundle = UnityEngine.Application.bundleIdentifier;

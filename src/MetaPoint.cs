@@ -12,10 +12,6 @@ public class MetaPoint : MonoBehaviour
 
 		public int delayTarget = 20;
 
-		public MetaPoint()
-		{
-		}
-
 		private void Start()
 		{
 		}
