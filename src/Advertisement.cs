@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameAnalyticsSDK;
 using Heyzap;
-using System;
 using StartApp;
 
 public class Advertisement : MonoBehaviour {

@@ -1,35 +1,34 @@
-using System;
-using Object = UnityEngine.Object;
+using UnityEngine;
 
 public class HUD_SteeringMenu_Settings : HUD_Label
 	{
-		public UnityEngine.Texture2D captionTexture;
+		public Texture2D captionTexture;
 
-		public UnityEngine.Rect captionRect;
+		public Rect captionRect;
 
-		public UnityEngine.Texture2D backgroundTexture;
+		public Texture2D backgroundTexture;
 
-		public UnityEngine.Rect backgroundTextureRect;
+		public Rect backgroundTextureRect;
 
-		public UnityEngine.Texture2D homeTexture;
+		public Texture2D homeTexture;
 
-		public UnityEngine.Rect homeRect;
+		public Rect homeRect;
 
 		protected float horizontalMargin;
 
 		protected float verticalMargin;
 
-		public UnityEngine.Texture2D button1Texture;
+		public Texture2D button1Texture;
 
-		public UnityEngine.Texture2D button2Texture;
+		public Texture2D button2Texture;
 
-		public UnityEngine.Texture2D button3Texture;
+		public Texture2D button3Texture;
 
-		public UnityEngine.Rect button1Rect;
+		public Rect button1Rect;
 
-		public UnityEngine.Rect button2Rect;
+		public Rect button2Rect;
 
-		public UnityEngine.Rect button3Rect;
+		public Rect button3Rect;
 
 		public bool visible = true;
 
@@ -45,20 +44,20 @@ public class HUD_SteeringMenu_Settings : HUD_Label
 
 		protected void CalculateRects()
 		{
-			this.backgroundTextureRect.width = (float) UnityEngine.Screen.width;
-			this.backgroundTextureRect.height = (float) UnityEngine.Screen.height;
+			this.backgroundTextureRect.width = Screen.width;
+			this.backgroundTextureRect.height = Screen.height;
 			this.horizontalMargin = CoreSettings.scaleY(35f);
 			this.verticalMargin = CoreSettings.scaleY(35f);
 			float headerHeight = CoreSettings.scaleY(225f);
-			this.captionRect = new UnityEngine.Rect((float) UnityEngine.Screen.width / 2f - CoreSettings.scaleY(799.2f) / 2f, headerHeight / 2f - CoreSettings.scaleY(72f) / 2f, CoreSettings.scaleY(799.2f), CoreSettings.scaleY(72f));
-			this.homeRect = new UnityEngine.Rect(headerHeight / 2f - CoreSettings.scaleY(140f) / 2f, headerHeight / 2f - CoreSettings.scaleY(140f) / 2f, CoreSettings.scaleY(140f), CoreSettings.scaleY(140f));
+			this.captionRect = new Rect(Screen.width / 2f - CoreSettings.scaleY(799.2f) / 2f, headerHeight / 2f - CoreSettings.scaleY(72f) / 2f, CoreSettings.scaleY(799.2f), CoreSettings.scaleY(72f));
+			this.homeRect = new Rect(headerHeight / 2f - CoreSettings.scaleY(140f) / 2f, headerHeight / 2f - CoreSettings.scaleY(140f) / 2f, CoreSettings.scaleY(140f), CoreSettings.scaleY(140f));
 			this.topMargin = headerHeight;
 			float buttonSpacing = CoreSettings.scaleY(80f);
-			float centerX = UnityEngine.Screen.width / 2;
-			float buttonY = this.topMargin + ((float) UnityEngine.Screen.height - this.topMargin) / 2f - CoreSettings.scaleY(420f) / 2f;
+			float centerX = Screen.width / 2;
+			float buttonY = this.topMargin + (Screen.height - this.topMargin) / 2f - CoreSettings.scaleY(420f) / 2f;
 			float buttonSize = CoreSettings.scaleY(420f);
-			this.button1Rect = new UnityEngine.Rect(centerX - CoreSettings.scaleY(420f) - CoreSettings.scaleY(420f) / 2f - buttonSpacing, buttonY, buttonSize, buttonSize);
-			this.button2Rect = new UnityEngine.Rect(centerX - CoreSettings.scaleY(420f) / 2f, buttonY, buttonSize, buttonSize);
-			this.button3Rect = new UnityEngine.Rect(centerX + CoreSettings.scaleY(420f) / 2f + buttonSpacing, buttonY, buttonSize, buttonSize);
+			this.button1Rect = new Rect(centerX - buttonSize - buttonSize / 2f - buttonSpacing, buttonY, buttonSize, buttonSize);
+			this.button2Rect = new Rect(centerX - buttonSize / 2f, buttonY, buttonSize, buttonSize);
+			this.button3Rect = new Rect(centerX + buttonSize / 2f + buttonSpacing, buttonY, buttonSize, buttonSize);
 		}
 	}

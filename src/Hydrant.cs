@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public class Hydrant : MonoBehaviour
 	{

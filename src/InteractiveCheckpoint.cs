@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
 using System.Globalization;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public class InteractiveCheckpoint : MonoBehaviour
 	{
@@ -34,7 +32,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 
 		private void OnTriggerEnter(Collider other)
 		{
-			global::UnityEngine.Debug.Log("OnTriggerEnter: " + other.gameObject.name);
+			Debug.Log("OnTriggerEnter: " + other.gameObject.name);
 			if (other.gameObject.name == this.characterName && !this.sleeping)
 			{
 				this.SendMessages();
@@ -54,7 +52,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 							','
 						});
 					string functionName = parts[0];
-					global::UnityEngine.Debug.Log("functionName :" + functionName + " object: " + this.nextTargetObject[i]);
+					Debug.Log("functionName :" + functionName + " object: " + this.nextTargetObject[i]);
 					if (functionName == "Active")
 					{
 						this.nextTargetObject[i].SetActive(true);
@@ -81,7 +79,7 @@ public class InteractiveCheckpoint : MonoBehaviour
 							{
 								','
 							})[1], CultureInfo.InvariantCulture);
-						global::UnityEngine.Debug.Log("sleepTime " + this.sleepTime);
+						Debug.Log("sleepTime " + this.sleepTime);
 						this.StartCoroutine(this.Sleep());
 						break;
 					}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -103,9 +102,9 @@ public class LevelCore : LevelSettings
 				SoundClass.INSTANCE.SetActiveObject(this.player);
 			}
 
-			if (global::UnityEngine.Application.isEditor && CoreSettings.GetActiveLevel() == -1)
+			if (Application.isEditor && CoreSettings.GetActiveLevel() == -1)
 			{
-				CoreSettings.SetActiveLevel(global::UnityEngine.Application.loadedLevel - 2);
+				CoreSettings.SetActiveLevel(Application.loadedLevel - 2);
 			}
 
 			if (GameObject.Find("Conveyor/ConveyorCamera"))
@@ -452,7 +451,7 @@ public class LevelCore : LevelSettings
 		public static void ChangePlayer(GameObject ghost)
 		{
 			LevelCore.INSTANCE.ghostObject = ghost;
-			GameObject newPlayer = (GameObject) UnityEngine.Object.Instantiate((Object) LevelCore.INSTANCE.playerPrefab, ghost.transform.position, ghost.transform.rotation);
+			GameObject newPlayer = (GameObject) Object.Instantiate(LevelCore.INSTANCE.playerPrefab, ghost.transform.position, ghost.transform.rotation);
 			Car carScript = (Car) LevelCore.INSTANCE.player.GetComponentInChildren(typeof(Car));
 			carScript.enabled = false;
 			carScript.transform.position = new Vector3(0f, -50f, 0f);
@@ -529,7 +528,7 @@ public class LevelCore : LevelSettings
 			if (LevelCore.cargoIsConnected && LevelCore.CHECKPOINT_POSITION == this.playerWithoutCargo.GetComponent<Car>().startPosition)
 			{
 				LevelCore.cargoIsConnected = false;
-				UnityEngine.Object.Destroy(LevelCore.INSTANCE.player);
+				Object.Destroy(LevelCore.INSTANCE.player);
 				if (this.ghostObject)
 				{
 					this.ghostObject.SetActive(true);
@@ -539,8 +538,8 @@ public class LevelCore : LevelSettings
 			GameObject newPlayer;
 			if (LevelCore.cargoIsConnected)
 			{
-				UnityEngine.Object.Destroy(LevelCore.INSTANCE.player);
-				newPlayer = UnityEngine.Object.Instantiate<GameObject>(LevelCore.INSTANCE.playerPrefab);
+				Object.Destroy(LevelCore.INSTANCE.player);
+				newPlayer = Object.Instantiate<GameObject>(LevelCore.INSTANCE.playerPrefab);
 			}
 			else
 			{
@@ -613,7 +612,7 @@ public class LevelCore : LevelSettings
 				}
 			}
 
-			global::UnityEngine.Debug.Log("demage " + demage + "  " + LevelCore.HEALTH);
+			Debug.Log("demage " + demage + "  " + LevelCore.HEALTH);
 			if (LevelCore.HEALTH <= 0)
 			{
 				LevelCore.HEALTH = 0f;

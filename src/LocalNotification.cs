@@ -1,8 +1,6 @@
-using System;
 using SA.Common.Pattern;
 using SA.Common.Util;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public class LocalNotification : LocalNotificationSettings
 	{
@@ -24,7 +22,7 @@ public class LocalNotification : LocalNotificationSettings
 		private void OnNotificationIdLoaded(int notificationid)
 		{
 			GameAnalyticsSDK.GameAnalytics.NewDesignEvent("App was laucnhed with notification id: " + notificationid);
-			global::UnityEngine.Debug.Log("App was laucnhed with notification id: " + notificationid);
+			Debug.Log("App was laucnhed with notification id: " + notificationid);
 			this.Local();
 		}
 
@@ -32,7 +30,7 @@ public class LocalNotification : LocalNotificationSettings
 		{
 			AndroidNotificationManager.Instance.CancelAllLocalNotifications();
 			int id = IdFactory.NextId;
-			global::UnityEngine.Debug.Log("Local with notification id: " + id);
+			Debug.Log("Local with notification id: " + id);
 			AndroidNotificationBuilder Builder = new AndroidNotificationBuilder(id, this.title, this.message, 24 * 60 * 60);
 			Builder.SetIconName(this.icon);
 			AndroidNotificationManager.Instance.ScheduleLocalNotification(Builder);

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public class LocalNotificationSettings : MonoBehaviour
 	{
@@ -15,7 +13,7 @@ public class LocalNotificationSettings : MonoBehaviour
 
 		protected void InitSettings()
 		{
-			string bundle = UnityEngine.Application.bundleIdentifier;
+			string bundle = Application.bundleIdentifier;
 			switch (bundle)
 			{
 				case "com.dordavik.ambulance.simulator":
@@ -54,7 +52,7 @@ public class LocalNotificationSettings : MonoBehaviour
 				}
 			}
 
-			global::UnityEngine.Debug.Log("InitSettings " + this.title);
+			Debug.Log("InitSettings " + this.title);
 		}
 
 		private void TaxiSettings()

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public class MetaPoint : MonoBehaviour
 	{
@@ -42,11 +40,11 @@ public class MetaPoint : MonoBehaviour
 
 		private void OnCollisionEnter(Collision collision)
 		{
-			global::UnityEngine.Debug.Log("collision " + collision.collider.name + "  " + this.name);
+			Debug.Log("collision " + collision.collider.name + "  " + this.name);
 		}
 
 		private void OnTriggerEnter(Collider other)
 		{
-			global::UnityEngine.Debug.Log("collision " + other.gameObject.name);
+			Debug.Log("collision " + other.gameObject.name);
 		}
 	}
