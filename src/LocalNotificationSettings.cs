@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class LocalNotificationSettings : MonoBehaviour
@@ -8,8 +7,6 @@ public class LocalNotificationSettings : MonoBehaviour
 		protected string message = string.Empty;
 
 		protected string icon = string.Empty;
-
-		private static Dictionary<string, int> cs;
 
 		protected void InitSettings()
 		{
