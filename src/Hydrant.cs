@@ -51,9 +51,8 @@ public class Hydrant : MonoBehaviour
 
 		private void SendMessages()
 		{
-			int i = 0;
 			int length = this.nextTargetObject.Length;
-			for (; i < length; i++)
+			for (int i = 0; i < length; i++)
 			{
 				if (this.nextTargetFuntcionName[i] == "Active")
 				{

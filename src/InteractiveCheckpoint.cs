@@ -41,16 +41,12 @@ public class InteractiveCheckpoint : MonoBehaviour
 
 		private void SendMessages()
 		{
-			int i = this.lastId;
 			int length = this.nextTargetObject.Length;
-			for (; i < length; i++)
+			for (int i = this.lastId; i < length; i++)
 			{
 				if (this.nextTargetObject[i])
 				{
-					string[] parts = this.nextTargetFuntcionName[i].Split(new char[]
-						{
-							','
-						});
+					string[] parts = this.nextTargetFuntcionName[i].Split(',');
 					string functionName = parts[0];
 					Debug.Log("functionName :" + functionName + " object: " + this.nextTargetObject[i]);
 					if (functionName == "Active")
@@ -64,28 +60,25 @@ public class InteractiveCheckpoint : MonoBehaviour
 					else if (functionName == "PlayAnimation")
 					{
 						string animationName = parts[1];
-						this.nextTargetObject[i].SendMessage("PlayAnimation", (object) animationName);
+						this.nextTargetObject[i].SendMessage("PlayAnimation", animationName);
 					}
 					else if (functionName == "CrossFadeAnimation")
 					{
 						string crossFadeName = parts[1];
-						this.nextTargetObject[i].SendMessage("CrossFadeAnimation", (object) crossFadeName);
+						this.nextTargetObject[i].SendMessage("CrossFadeAnimation", crossFadeName);
 					}
 					else if (functionName == "Sleep")
 					{
 						this.lastId = i + 1;
 						this.sleeping = true;
-						this.sleepTime = float.Parse(this.nextTargetFuntcionName[i].Split(new char[]
-							{
-								','
-							})[1], CultureInfo.InvariantCulture);
+						this.sleepTime = float.Parse(this.nextTargetFuntcionName[i].Split(',')[1], CultureInfo.InvariantCulture);
 						Debug.Log("sleepTime " + this.sleepTime);
 						this.StartCoroutine(this.Sleep());
 						break;
 					}
 					else if (functionName == "SetInventoryPosition")
 					{
-						this.nextTargetObject[i].SendMessage("SetInventoryPosition", (object) this.nextTargetObject[i - 1]);
+						this.nextTargetObject[i].SendMessage("SetInventoryPosition", this.nextTargetObject[i - 1]);
 					}
 					else if (functionName != string.Empty)
 					{
