@@ -42,8 +42,8 @@ public class LevelClock : MonoBehaviour
 			return (long) (time * 1000);
 		}
 
-		public static void AddExtraTime(int et)
+		public static void AddExtraTime(int extraTime)
 		{
-			time += et;
+			time += extraTime;
 		}
 	}

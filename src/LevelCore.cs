@@ -376,8 +376,8 @@ public class LevelCore : LevelSettings
 			LevelCore.PAUSE = true;
 			if (!(GameSettings.LANDMINE_EXPLODE && GameSettings.MEDICAL_CAR))
 			{
-				Car Car = GameObject.Find("Car").GetComponent<Car>();
-				Car.Pause();
+				Car car = GameObject.Find("Car").GetComponent<Car>();
+				car.Pause();
 			}
 
 			LevelCore.StopAudio();
@@ -391,8 +391,8 @@ public class LevelCore : LevelSettings
 			}
 
 			LevelCore.PAUSE = false;
-			Car Car = GameObject.Find("Car").GetComponent<Car>();
-			Car.Resume();
+			Car car = GameObject.Find("Car").GetComponent<Car>();
+			car.Resume();
 			LevelCore.ResumeAudio();
 		}
 

@@ -31,9 +31,9 @@ public class LocalNotification : LocalNotificationSettings
 			AndroidNotificationManager.Instance.CancelAllLocalNotifications();
 			int id = IdFactory.NextId;
 			Debug.Log("Local with notification id: " + id);
-			AndroidNotificationBuilder Builder = new AndroidNotificationBuilder(id, this.title, this.message, 24 * 60 * 60);
-			Builder.SetIconName(this.icon);
-			AndroidNotificationManager.Instance.ScheduleLocalNotification(Builder);
+			AndroidNotificationBuilder builder = new AndroidNotificationBuilder(id, this.title, this.message, 24 * 60 * 60);
+			builder.SetIconName(this.icon);
+			AndroidNotificationManager.Instance.ScheduleLocalNotification(builder);
 		}
 
 		private void Update()
