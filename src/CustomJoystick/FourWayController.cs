@@ -38,11 +38,11 @@ public class FourWayController : MonoBehaviour
 		float closestDot = Vector3.Dot(input, closestDirection);
         for (int i = 1; i < directionalVectors.Length; i++)
         {
-            float distance = Vector3.Dot(input, directionalVectors[i]);
-			if (distance < closestDot)
+            float dot = Vector3.Dot(input, directionalVectors[i]);
+			if (dot < closestDot)
             {
 				closestDirection = directionalVectors[i];
-				closestDot = distance;
+				closestDot = dot;
             }
         }
 
