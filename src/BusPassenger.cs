@@ -13,7 +13,7 @@ public class BusPassenger : MonoBehaviour {
 	}
 
 	IEnumerator Init(){
-		// After the 0.2 s delay, people is still null. SetAnimationStartPosition and SetAnimation
+		// Until the 0.2 s delay has passed, people is null. SetAnimationStartPosition and SetAnimation
 		// need it set, and it stays null if no prefab is returned.
 		yield return new WaitForSeconds (0.2f);
 		CreatePassenger (1);
