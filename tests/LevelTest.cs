@@ -2,6 +2,7 @@
 // game's statics as a new run has them; the promo server stand-in runs on this machine, reached through the HTTP proxy.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Threading;
@@ -17,8 +18,11 @@ public abstract class LevelTest
         HttpClient.DefaultProxy = new WebProxy("http://" + PromoServer.Start(0).LocalEndpoint);
     }
 
+    private static readonly CultureInfo startCulture = CultureInfo.CurrentCulture;
+
     protected LevelTest()
     {
+        CultureInfo.CurrentCulture = startCulture; // whatever culture an earlier test set
         EngineHost.Clear();
         GameAnalyticsSDK.GameAnalytics.events.Clear();
         LevelCore.HEALTH_AUTO_DESTROY = true;

@@ -330,7 +330,6 @@ public class LevelTests : LevelTest
         Assert.Equal(3, receiver.got.Count);
         Frames(1);
         Assert.False(reached);
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Theory]
@@ -415,7 +414,6 @@ public class LevelTests : LevelTest
         Assert.Equal(3, receiver.got.Count);
         Frames(2);
         Assert.Equal(4, receiver.got.Count);
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
